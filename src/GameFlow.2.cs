@@ -229,6 +229,22 @@ public partial class GameFlow : MonoBehaviour {
 
 	}
 
+	public void StartDispCollectionRoot(){
+		int i;
+
+		nTitleScreenType=GameDefs.title_collection_root;
+		TitleButtons.SetActive(false);
+
+		// Photo i is member i/3's reward i%3; one not earned yet is hidden, so it can't be opened.
+		for(i=0;i<15;i++){
+			photoObj[i].GetComponent<UISprite>().spriteName=photo_sprite_name[i];
+			photoObj[i].SetActive(nGetCollection[i/3][i%3]!=0);
+		}
+
+		ClosePhoto();
+		CollectionRootObj.SetActive(true);
+	}
+
 	public void PushCollectionRoot(GameObject obj){
 		if(nGameModeChangeStatus!=0) return;
 		if(obj.name=="ButtonBack"){
