@@ -90,6 +90,7 @@ public static class Scene
 		{
 			if( f.FieldType == typeof( AudioClip ) ) f.SetValue( game, Clip( f.Name ) );
 			if( f.FieldType == typeof( Material ) ) f.SetValue( game, new Material { name = f.Name } );
+			if( f.FieldType == typeof( Texture ) ) f.SetValue( game, new Texture { name = f.Name } );
 		}
 
 		foreach( GameObject prefab in Make( assetLayout, game ) )

@@ -495,7 +495,7 @@ public class JobTests : GameTest
 		float yaw = cam.transform.localEulerAngles.y;
 		p.Wait( 0.1f );
 		Assert.True( yaw - cam.transform.localEulerAngles.y > 0.2f );
-		game.ExecPause();
+		GameFlow.bPause = true;
 		yaw = cam.transform.localEulerAngles.y;
 		p.Wait( 1 );
 		Assert.Equal( yaw, cam.transform.localEulerAngles.y );
