@@ -26,6 +26,7 @@ public class JobTests : GameTest
 		Assert.True( game.LabelTitle.activeInHierarchy );
 		Assert.True( game.StageObject.activeInHierarchy );
 		Assert.True( game.SoundButtonObj.gameObject.activeInHierarchy );
+		Assert.False( game.ClothButtonObj.activeSelf );
 		foreach( GameObject model in game.MemberModels )
 		{
 			Assert.True( model.activeInHierarchy );
@@ -108,6 +109,8 @@ public class JobTests : GameTest
 		p.Wait( 3 );
 		Assert.True( game.ResultButtons.activeInHierarchy );
 		Assert.Equal( "Fault", game.MemberObject.animation.playing );
+		Assert.Equal( "result_07", game.ResultSpotSprite.GetComponent<UISprite>().spriteName );
+		Assert.Equal( DialogueData.ConvStr_result[ 0 ], game.ResultLabelMes.text );
 		Assert.Contains( "Music: faultBGM", Printed );
 		Assert.Equal( game.nCurrentShakeNum, GameFlow.nMyHiScore[ 0 ][ 0 ] );
 		Assert.Contains( "sendScore([" + GameFlow.score_id_str[ 0 ] + "], [" + game.nCurrentShakeNum + "])", Printed );
@@ -148,7 +151,9 @@ public class JobTests : GameTest
 		Assert.Equal( GameDefs.fevermode_intro, game.nFeverMode );
 		Assert.True( game.LabelFeverIn.activeInHierarchy );
 		Assert.Contains( "Music: feverBGM", Printed );
-		p.Wait( 2.6f );
+		p.Wait( 1.3f );
+		Assert.InRange( game.MainCameraObject.transform.localPosition.y, game.CameraPos_normal.y + 0.1f, game.CameraPos_fever.y - 0.1f );
+		p.Wait( 1.3f );
 		Assert.Equal( GameDefs.fevermode_active, game.nFeverMode );
 		Assert.True( game.FeverObject.activeInHierarchy );
 		Assert.StartsWith( "ki_", game.FeverNumObj_1.GetComponent<UISprite>().spriteName );
