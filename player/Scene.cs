@@ -66,16 +66,9 @@ public static class Scene
 		GameFlow game = host.AddComponent<GameFlow>();
 		host.AddComponent<AudioSource>();
 
-		foreach( GameObject top in Make( sceneLayout, game ) )
-		{
-			if( top.name == "BgmHandlerObject" )
-			{
-				BgmHandler bgm = top.GetComponent<BgmHandler>();
-				bgm.feverBGM = Clip( "feverBGM" );
-				bgm.successBGM = Clip( "successBGM" );
-				bgm.faultBGM = Clip( "faultBGM" );
-			}
-		}
+		Make( sceneLayout, game );
+		Fill( game );
+		Fill( game.BgmHandlerObject.GetComponent<BgmHandler>() );
 		GameObject.Find( "FadeInOut" ).GetComponent<FadeInOut>().fadeOutTexture = new Texture2D { name = "fadeOutTexture" };
 		game.photoObjB.GetComponent<UISprite>().atlas = new UIAtlas();
 		GameObject[] models = { game.MemberModel_oshima, game.MemberModel_sashi, game.MemberModel_mine, game.MemberModel_maeda, game.MemberModel_shima };
@@ -84,13 +77,6 @@ public static class Scene
 			GameObject body = new GameObject( "Body" );
 			body.transform.parent = models[ i ].transform;
 			body.AddComponent<Renderer>().sharedMaterials = Array.ConvertAll( memberMaterials[ i ].Split( ' ' ), n => new Material { name = n } );
-		}
-
-		foreach( FieldInfo f in typeof( GameFlow ).GetFields() )
-		{
-			if( f.FieldType == typeof( AudioClip ) ) f.SetValue( game, Clip( f.Name ) );
-			if( f.FieldType == typeof( Material ) ) f.SetValue( game, new Material { name = f.Name } );
-			if( f.FieldType == typeof( Texture ) ) f.SetValue( game, new Texture { name = f.Name } );
 		}
 
 		foreach( GameObject prefab in Make( assetLayout, game ) )
@@ -105,9 +91,15 @@ public static class Scene
 		return game;
 	}
 
-	static AudioClip Clip( string name )
+	// Gives each AudioClip, Material and Texture field of a component its asset, named after it.
+	static void Fill( Component target )
 	{
-		return new AudioClip { name = name };
+		foreach( FieldInfo f in target.GetType().GetFields() )
+		{
+			if( f.FieldType == typeof( AudioClip ) ) f.SetValue( target, new AudioClip { name = f.Name } );
+			if( f.FieldType == typeof( Material ) ) f.SetValue( target, new Material { name = f.Name } );
+			if( f.FieldType == typeof( Texture ) ) f.SetValue( target, new Texture { name = f.Name } );
+		}
 	}
 
 	// Builds a layout and gives back the objects made at its top.

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static bool quitRequested;
 		public static bool hasQuit;
 
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
 		// One frame: Start for behaviours not started yet, then Update, then OnGUI, each on the
 		// behaviours of active objects. Application.Quit ends the run at the end of the frame.
@@ -101,7 +101,7 @@ namespace UnityEngine
 		// The public or private method of that name taking at most maxArgs arguments (-1: one).
 		internal static MethodInfo Method( Type type, string name, int maxArgs )
 		{
-			string key = type.FullName + "." + name + maxArgs;
+			(Type, string, int) key = ( type, name, maxArgs );
 			MethodInfo found;
 			if( methods.TryGetValue( key, out found ) ) return found;
 			foreach( MethodInfo m in type.GetMethods( BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance ) )
