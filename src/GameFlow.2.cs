@@ -392,10 +392,10 @@ public partial class GameFlow : MonoBehaviour {
 
 		nCurrentShakeNum=0;
 		// The tutorial has no target; normal uses index 0 and time attack uses nGameLevel+1 of the
-		// high score table.
+		// target table.
 		if(bGameModeTutorial) nCurrentNormaNum=0;
-		else if(nGameType==GameDefs.gametype_normal) nCurrentNormaNum=nMyHiScore[nMemberType][0];
-		else nCurrentNormaNum=nMyHiScore[nMemberType][nGameLevel+1];
+		else if(nGameType==GameDefs.gametype_normal) nCurrentNormaNum=nNormaScore[nMemberType][0];
+		else nCurrentNormaNum=nNormaScore[nMemberType][nGameLevel+1];
 		UpdateShakeNumMeter();
 		UpdateCurrentNorma();
 		ShakeNumObj.SetActive(true);

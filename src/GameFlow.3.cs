@@ -250,8 +250,8 @@ public partial class GameFlow : MonoBehaviour{
 
 	//残機を減らす
 	public void SubLife( bool bPlaySE ){
-		this.audio.PlayOneShot( missFlickSE );
-		// The miss sound always plays, but time-attack mode never loses lives.
+		if( bPlaySE ) this.audio.PlayOneShot( missFlickSE );
+		// Time-attack mode never loses lives.
 		if( nGameType == GameDefs.gametype_time ) return;
 		nLife--;
 		if( nLife <= 0 ) GameOver();
@@ -651,10 +651,6 @@ public partial class GameFlow : MonoBehaviour{
 			}
 				
 		}else if( feverMode == GameDefs.fevermode_active ){
-			// The counter is advanced a second time here on top of the add at the top of the
-			// method, so in the active phase it grows by twice deltaTime per frame.
-			fFeverCounter += Time.deltaTime;
-			
 			// Blinks the announce sprite: it toggles every 1/3.3 of a counter unit, about 0.3.
 			var counter = Mathf.FloorToInt(fFeverCounter*3.3f);
 			var val = (counter%2)==0;

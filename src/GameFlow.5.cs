@@ -873,9 +873,9 @@ public partial class GameFlow : MonoBehaviour
 	
     public virtual void UpdateFPS() {
         m_timeUntilNextInterval -= Time.deltaTime;
-        // This adds an instantaneous frame rate for each frame. Scaling by timeScale makes the
-        // reading 0 while paused. The average is shown once per m_updateInterval.
-        m_accumulated += Time.timeScale/Time.deltaTime;
+        // This adds an instantaneous frame rate for each frame; a paused frame, with no
+        // deltaTime, adds 0. The average is shown once per m_updateInterval.
+        if( Time.deltaTime > 0 ) m_accumulated += Time.timeScale/Time.deltaTime;
 		
         m_numFrames++;
 		

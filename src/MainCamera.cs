@@ -79,9 +79,9 @@ public class MainCamera : MonoBehaviour
 	{
 		nStatus = 2 ;
 
-		// The orbit radius is the distance from the parent's origin when the turn starts, and it
-		// stays fixed during the orbit.
-		fAutoTurnRadius = transform.localPosition.magnitude ;
+		// The orbit radius is the horizontal distance from the parent's origin when the turn
+		// starts, and it stays fixed during the orbit.
+		fAutoTurnRadius = new Vector3( transform.localPosition.x , 0.0f , transform.localPosition.z ).magnitude ;
 		fCounter = 0.0f ;
 		// The starting turn rate in degrees per second; ResetAutoTurnSpeed eases back to this same
 		// value.

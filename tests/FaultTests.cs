@@ -83,9 +83,11 @@ public class FaultTests : GameTest
 	{
 		Play( 0, "T_Lv2" );
 		Assert.Equal( 60, game.fTimeAttackLimit );
+		Arrive();
+		bool anti = Bad;
 		Wrong();
 		Assert.Equal( 1, game.nLife );
-		Assert.Contains( "Sound: missFlickSE", Printed );
+		Assert.Equal( anti, Printed.Contains( "Sound: missFlickSE" ) );
 		p.Wait( 2.5f );
 		Assert.Equal( 0, game.nMissPauseType );
 		Assert.NotEqual( GameDefs.gamestat_result, GameFlow.nGameStat );

@@ -97,6 +97,7 @@ public class JobTests : GameTest
 	{
 		Play( 0, "N_Lv1" );
 		Assert.True( game.ReadyObject.activeInHierarchy );
+		Assert.Equal( GameFlow.nNormaScore[ 0 ][ 0 ], game.nCurrentNormaNum );
 		Arrive();
 		int count = game.nCurrentShakeNum;
 		Correct();
@@ -155,6 +156,7 @@ public class JobTests : GameTest
 		Assert.InRange( game.MainCameraObject.transform.localPosition.y, game.CameraPos_normal.y + 0.1f, game.CameraPos_fever.y - 0.1f );
 		p.Wait( 1.3f );
 		Assert.Equal( GameDefs.fevermode_active, game.nFeverMode );
+		float start = Time.time;
 		Assert.True( game.FeverObject.activeInHierarchy );
 		Assert.StartsWith( "ki_", game.FeverNumObj_1.GetComponent<UISprite>().spriteName );
 		Color colour = game.FeverTitleSprite.color;
@@ -169,6 +171,7 @@ public class JobTests : GameTest
 			p.Flick( "up" );
 		}
 		Assert.Equal( GameDefs.fevermode_outro, game.nFeverMode );
+		Assert.True( Time.time - start > 28.5f );
 		Assert.True( game.LabelFeverOut.activeInHierarchy );
 		p.Wait( 1.6f );
 		Assert.Equal( GameDefs.fevermode_none, game.nFeverMode );
@@ -491,7 +494,7 @@ public class JobTests : GameTest
 		Assert.Equal( -9, cam.transform.localPosition.z );
 		Assert.Equal( 3, cam.transform.localEulerAngles.x );
 		cam.SendMessage( "StartAutoTurn", true );
-		float radius = cam.transform.localPosition.magnitude;
+		float radius = 9;
 		p.Wait( 1 );
 		Assert.Equal( -2, cam.transform.localEulerAngles.y, 2 );
 		Assert.Equal( -radius * Mathf.Cos( -2 * 0.017453293f ), cam.transform.localPosition.z, 3 );
