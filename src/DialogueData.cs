@@ -1,13 +1,3 @@
-#pragma warning disable 108
-using ai = UnityEngine.AI;
-using io = System.IO;
-using js = UnityScript.Lang;
-using linq = System.Linq;
-using rb = UnityEngine.Rigidbody;
-using rs = System.Collections;
-using rx = UnityEngine.RectTransform;
-using sr = System.Text.RegularExpressions;
-using ui = UnityEngine.UI;
 using UnityEngine;
 using UnityScript.Lang;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using System;
-using Boo.Lang;
 
 public partial class GameFlow : MonoBehaviour
 {

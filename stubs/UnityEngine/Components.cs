@@ -152,21 +152,4 @@ namespace UnityEngine
 	public enum RuntimePlatform { Android = 11 }
 
 	public enum CameraClearFlags { SolidColor = 2 }
-
-	// Named only by DialogueData's using aliases.
-	public class Rigidbody : Component
-	{
-	}
-
-	public class RectTransform : Transform
-	{
-	}
-}
-
-namespace UnityEngine.AI
-{
-}
-
-namespace UnityEngine.UI
-{
 }
