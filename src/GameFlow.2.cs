@@ -264,7 +264,7 @@ public partial class GameFlow : MonoBehaviour {
 		len=obj.name.Length;
 		// Skips the six-character "Photo_" prefix; "Photo_11" gives 11.
 		str=obj.name.Substring(6,len-6);
-		photoDecideNum=UnityScript.Lang.UnityBuiltins.parseInt(str);
+		photoDecideNum=int.Parse(str);
 
 		// The material is set on the atlas itself, so every sprite drawn from that atlas uses the
 		// chosen photo.
