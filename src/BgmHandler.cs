@@ -17,7 +17,7 @@ public partial class BgmHandler : MonoBehaviour {
 
         // Looked up once here; every other method assumes this object has an AudioSource, or they
         // throw.
-        audioSource=(AudioSource)this.gameObject.GetComponent(typeof(AudioSource));
+        audioSource=this.gameObject.GetComponent<AudioSource>();
 
         bFadeOut=false;
 

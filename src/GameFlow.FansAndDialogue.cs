@@ -530,7 +530,7 @@ public bool isMatchWotaGroup(int wota_id, int group)
 	bool ret = false;
 	
 	if (group == GameDefs.wotagroup_favorite) 
-		ret = (nWotaType[wota_id] == GameDefs.wota_favorite && true);
+		ret = (nWotaType[wota_id] == GameDefs.wota_favorite);
 	else if (group == GameDefs.wotagroup_all) 
 		ret = (wota_id!=10);
 	else if (group == GameDefs.wotagroup_brother) 
@@ -723,7 +723,7 @@ public void _SetConv(GameObject _label, GameObject _sheet, string str, int wota_
 	}
 
 	if (bDispCount) {
-		((UILabel)_label.GetComponent(typeof(UILabel))).text = " ";
+		_label.GetComponent<UILabel>().text = " ";
 		if (wota_id==-1) {
 			str4CountM = str;
 			nConvDispCountLenM  = str.Length;
@@ -736,7 +736,7 @@ public void _SetConv(GameObject _label, GameObject _sheet, string str, int wota_
 			fConvDispCounterW  = 0;
 		}
 	} else {
-		((UILabel)_label.GetComponent(typeof(UILabel))).text = str;
+		_label.GetComponent<UILabel>().text = str;
 		if (wota_id==-1) bConvDispCountingM = false; else bConvDispCountingW = false;
 	}
 }
@@ -869,8 +869,8 @@ public void DispStaffConv(int type, float time)
 {
 	bDispConvS = true;
 	
-	if (type == 0) ((UISprite)AnnounceSprite.GetComponent(typeof(UISprite))).spriteName = "game_06";
-	else           ((UISprite)AnnounceSprite.GetComponent(typeof(UISprite))).spriteName = "game_07";
+	if (type == 0) AnnounceSprite.GetComponent<UISprite>().spriteName = "game_06";
+	else           AnnounceSprite.GetComponent<UISprite>().spriteName = "game_07";
 	AnnounceSprite.SetActive(true);
 	fConvWinS_Timer = time;
 }
@@ -893,10 +893,10 @@ public void UpdateConvWin()
 			len = Mathf.CeilToInt(fConvDispCounterM*fLetterFlowSpeedM);
 			
 			if (len >= nConvDispCountLenM) {
-				((UILabel)ConvWinM_Label.GetComponent(typeof(UILabel))).text = str4CountM;
+				ConvWinM_Label.GetComponent<UILabel>().text = str4CountM;
 				bConvDispCountingM = false;
 			} else {
-				((UILabel)ConvWinM_Label.GetComponent(typeof(UILabel))).text = str4CountM.Substring(0,len);
+				ConvWinM_Label.GetComponent<UILabel>().text = str4CountM.Substring(0,len);
 			}
 		}
 		
@@ -925,10 +925,10 @@ public void UpdateConvWin()
 			len = Mathf.CeilToInt(fConvDispCounterW*fLetterFlowSpeedW);
 			
 			if (len >= nConvDispCountLenW) {
-				((UILabel)ConvWinW_Label.GetComponent(typeof(UILabel))).text = str4CountW;
+				ConvWinW_Label.GetComponent<UILabel>().text = str4CountW;
 				bConvDispCountingW = false;
 			} else {
-				((UILabel)ConvWinW_Label.GetComponent(typeof(UILabel))).text = str4CountW.Substring(0,len);
+				ConvWinW_Label.GetComponent<UILabel>().text = str4CountW.Substring(0,len);
 			}
 		}
 		

@@ -123,7 +123,7 @@ public partial class GameFlow : MonoBehaviour
 	public virtual void SetSpriteNum_Yellow(GameObject obj,int value)
 	{
 		UISprite sp=null;
-		sp = (UISprite)obj.GetComponent("UISprite");
+		sp = obj.GetComponent<UISprite>();
 		sp.spriteName = "ki_" + value;
 		obj.SetActive(true);
 	}
@@ -131,7 +131,7 @@ public partial class GameFlow : MonoBehaviour
 	public virtual void SetSpriteNum_Blue(GameObject obj,int value)
 	{
 		UISprite sp=null;
-		sp = (UISprite)obj.GetComponent("UISprite");
+		sp = obj.GetComponent<UISprite>();
 		sp.spriteName = "ao_" + value;
 		obj.SetActive(true);
 	}
@@ -139,7 +139,7 @@ public partial class GameFlow : MonoBehaviour
 	public virtual void SetSpriteNum_Black(GameObject obj,int value)
 	{
 		UISprite sp=null;
-		sp = (UISprite)obj.GetComponent("UISprite");
+		sp = obj.GetComponent<UISprite>();
 		sp.spriteName = "kuro_" + value;
 		obj.SetActive(true);
 	}
@@ -147,7 +147,7 @@ public partial class GameFlow : MonoBehaviour
 	public virtual void SetSpriteNum_White(GameObject obj,int value)
 	{
 		UISprite sp=null;
-		sp = (UISprite)obj.GetComponent("UISprite");
+		sp = obj.GetComponent<UISprite>();
 		sp.spriteName = "shiro_" + value;
 		obj.SetActive(true);
 	}
@@ -156,7 +156,7 @@ public partial class GameFlow : MonoBehaviour
 	{
 		int i;
 		int n;
-		float f;
+		int cnt;
 		
 		n=nCurrentShakeNum;
 		// The value is capped at 9999 because only four digit sprites exist.
@@ -165,42 +165,42 @@ public partial class GameFlow : MonoBehaviour
 		// Digits are written from the ones place upward, and the loop stops at the first leading
 		// zero past the ones digit. For example, 305 fills slots 0, 1 and 2 with 5, 0 and 3, and
 		// the loop ends when n becomes 0 at slot 3.
-		for(f=0;f<nMaxShakeNumFigure;f+=1){
-			if(n==0 && f>0) break;
+		for(cnt=0;cnt<nMaxShakeNumFigure;cnt++){
+			if(n==0 && cnt>0) break;
 			i=n%10;
-			SetSpriteNum_Yellow(ShakeNumObj_num[(int)f],i);
+			SetSpriteNum_Yellow(ShakeNumObj_num[cnt],i);
 			n /= 10;
 		}
 		
-		// A zero count breaks the loop at slot 1. Resetting f to 1 keeps the single "0" in slot 0
+		// A zero count breaks the loop at slot 1. Resetting cnt to 1 keeps the single "0" in slot 0
 		// visible and hides every slot after it.
-		if(nCurrentShakeNum==0) f=1;
-		for(;f<nMaxShakeNumFigure;f+=1)
-		 ShakeNumObj_num[(int)f].SetActive(false);
+		if(nCurrentShakeNum==0) cnt=1;
+		for(;cnt<nMaxShakeNumFigure;cnt++)
+		 ShakeNumObj_num[cnt].SetActive(false);
 	}
 	
 	public virtual void UpdateCurrentNorma()
 	{
 		int i;
 		int n;
-		float f;
+		int cnt;
 		
 		n=nCurrentNormaNum;
 		// The value is capped at 9999 because only four digit sprites exist.
 		if(n>9999) n=9999;
 		
-		for(f=0;f<nMaxNormaNumFigure;f+=1){
-			if(n==0 && f>0) break;
+		for(cnt=0;cnt<nMaxNormaNumFigure;cnt++){
+			if(n==0 && cnt>0) break;
 			i=n%10;
-			SetSpriteNum_Blue(NormaNumObj_num[(int)f],i);
+			SetSpriteNum_Blue(NormaNumObj_num[cnt],i);
 			n /= 10;
 		}
 		
 		// As with the shake meter, a zero count keeps one visible "0" in slot 0 and hides the
 		// higher slots.
-		if(nCurrentNormaNum==0) f=1;
-		for(;f<nMaxNormaNumFigure;f+=1)
-		 NormaNumObj_num[(int)f].SetActive(false);
+		if(nCurrentNormaNum==0) cnt=1;
+		for(;cnt<nMaxNormaNumFigure;cnt++)
+		 NormaNumObj_num[cnt].SetActive(false);
 	}
 	
 	public virtual void StartDispIndicator()
@@ -251,11 +251,11 @@ public partial class GameFlow : MonoBehaviour
 		
 		if(bUp){
 			ArrowSprite_arrow.spriteName = "yajirushi2";
-			ArrowObject.transform.localPosition = new Vector3(-37,-34,(float)0);
+			ArrowObject.transform.localPosition = new Vector3(-37,-34,0);
 			nDispArrowID=1;
 		}else{
 			ArrowSprite_arrow.spriteName = "yajirushi1";
-			ArrowObject.transform.localPosition = new Vector3(-80,-90,(float)0);
+			ArrowObject.transform.localPosition = new Vector3(-80,-90,0);
 			nDispArrowID=2;
 		}
 		
@@ -464,7 +464,7 @@ public partial class GameFlow : MonoBehaviour
 					case 1:
 						// Attack effects are freed once their particle system stops playing, not
 						// on a timer.
-						pas = (ParticleSystem)effectObjectArray[i].GetComponentInChildren(typeof(ParticleSystem));
+						pas = effectObjectArray[i].GetComponentInChildren<ParticleSystem>();
 						if( ! pas.isPlaying ){
 							Destroy(effectObjectArray[i]);
 							effectObjectArray[i]=null;
@@ -844,7 +844,7 @@ public partial class GameFlow : MonoBehaviour
 	{
 		if(bMesWinOpen || bReviewWinOpen) LabelStart.SetActive(false);
 		else{
-			LabelStart.SetActive((Mathf.CeilToInt(fGameCounter * 2)%2==0 ? false : true));
+			LabelStart.SetActive(Mathf.CeilToInt(fGameCounter * 2)%2!=0);
 			
 			int i;
 			float y;
@@ -952,11 +952,11 @@ public partial class GameFlow : MonoBehaviour
 				}
 			}
 		}else{
-			bSoundON = ( PlayerPrefs.GetInt("bSoundON") > 0 ) ? true : false;
+			bSoundON = PlayerPrefs.GetInt("bSoundON") > 0;
 			nTotalShakeNum = PlayerPrefs.GetInt("nTotalShakeNum");
 			
-			bDispReviewDone = ( PlayerPrefs.GetInt("bDispReviewDone") > 0 ) ? true : false;
-			bTutorialDone = ( PlayerPrefs.GetInt("bTutorialDone") > 0 ) ? true : false;
+			bDispReviewDone = PlayerPrefs.GetInt("bDispReviewDone") > 0;
+			bTutorialDone = PlayerPrefs.GetInt("bTutorialDone") > 0;
 	
 			for(j=0;j<5;j++){
 				for(d=0;d<3;d++){

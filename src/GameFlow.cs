@@ -518,7 +518,7 @@ public partial class GameFlow : MonoBehaviour {
 
 		// Changes sharedMaterials, so every renderer that uses the same material asset changes
 		// too. Materials that are null or have another name are skipped.
-		Renderer my_renderer = (Renderer)MemberModels[id].GetComponentInChildren( typeof( Renderer ) );
+		Renderer my_renderer = MemberModels[id].GetComponentInChildren<Renderer>();
 		
 		int cnt = my_renderer.sharedMaterials.Length;
 		for( int i=0; i<cnt; i++ ) {
@@ -558,7 +558,7 @@ public partial class GameFlow : MonoBehaviour {
 	}
 	
 	public virtual void ChangeBodyTex( int id, string texName, Texture _tex ) {
-		Renderer my_renderer = (Renderer)MemberModels[id].GetComponentInChildren( typeof( Renderer ) );
+		Renderer my_renderer = MemberModels[id].GetComponentInChildren<Renderer>();
 		int cnt = my_renderer.sharedMaterials.Length;
 		for( int i=0; i<cnt; i++ ) {
 			if( my_renderer.sharedMaterials[i] != null && my_renderer.sharedMaterials[i].name == texName ) {
@@ -796,7 +796,7 @@ public partial class GameFlow : MonoBehaviour {
 			ShakeNumWin_numObj[i].transform.parent = this.ShakeNumWin.transform;
 			ShakeNumWin_numObj[i].transform.localScale = numScale;
 			ShakeNumWin_numObj[i].transform.localPosition = new Vector3( 133-i*16,-1,0 );
-			(ShakeNumWin_numObj[i].GetComponent( typeof( UISprite ) ) as UISprite).depth = 10;
+			ShakeNumWin_numObj[i].GetComponent<UISprite>().depth = 10;
 			ShakeNumWin_numObj[i].SetActive( false );
 		}
 	}
@@ -857,7 +857,7 @@ public partial class GameFlow : MonoBehaviour {
 			// Items are stacked 112 units apart, starting at y = 270.
 			CharaSelItem[i].transform.localPosition = new Vector3(0,270-112*i,0);
 
-			(CharaSelItem[i].GetComponent( typeof( UIButtonMessage ) ) as UIButtonMessage).target = this.gameObject;
+			CharaSelItem[i].GetComponent<UIButtonMessage>().target = this.gameObject;
 			
 			
 		
@@ -866,7 +866,7 @@ public partial class GameFlow : MonoBehaviour {
 			// The path must match the scene hierarchy and the CharaSel_i names set above. If it is
 			// wrong, Find returns null and the next line throws.
 			itemObj = GameObject.Find(path);
-			(itemObj.GetComponent( typeof( UISprite ) ) as UISprite).spriteName = charasel_base_name[i];
+			itemObj.GetComponent<UISprite>().spriteName = charasel_base_name[i];
 		}
 
 		CharaSelButtons.SetActive( false );

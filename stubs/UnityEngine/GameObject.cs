@@ -57,11 +57,6 @@ namespace UnityEngine
 			return components.Find( c => type.IsInstanceOfType( c ) );
 		}
 
-		public Component GetComponent( string type )
-		{
-			return components.Find( c => c.GetType().Name == type );
-		}
-
 		public T GetComponent<T>() where T : Component
 		{
 			return (T)GetComponent( typeof( T ) );
