@@ -291,10 +291,8 @@ public void ResetCurrentWotaSwing()
 {
 	nCurrentWotaSwingType = 0;
 	
-	float localX;
-	localX = fWotaPosBaseX_0;
 	Vector3 localPos = WotaObject[nCurrentTopWotaID].transform.localPosition;
-	localPos.x = localX;
+	localPos.x = fWotaPosBaseX_0;
 	WotaObject[nCurrentTopWotaID].transform.localPosition = localPos;
 }
 
@@ -317,16 +315,12 @@ public void UpdateWotaSwing()
 	if (fCurrentWotaSwingCounter > 0.1f) {
 		ResetCurrentWotaSwing();
 	} else if (fCurrentWotaSwingCounter > 0.05f) {
-		float localX;
-		localX = fWotaPosBaseX_0 + (0.1f - fCurrentWotaSwingCounter)*fCurrentWotaSwingScale;
 		Vector3 localPos = WotaObject[nCurrentTopWotaID].transform.localPosition;
-		localPos.x = localX;
+		localPos.x = fWotaPosBaseX_0 + (0.1f - fCurrentWotaSwingCounter)*fCurrentWotaSwingScale;
 		WotaObject[nCurrentTopWotaID].transform.localPosition = localPos;
 	} else {
-		float localX;
-		localX = fWotaPosBaseX_0 + (fCurrentWotaSwingCounter)*fCurrentWotaSwingScale;
 		Vector3 localPos = WotaObject[nCurrentTopWotaID].transform.localPosition;
-		localPos.x = localX;
+		localPos.x = fWotaPosBaseX_0 + fCurrentWotaSwingCounter*fCurrentWotaSwingScale;
 		WotaObject[nCurrentTopWotaID].transform.localPosition = localPos;
 	}
 }
@@ -693,32 +687,21 @@ public void _SetConv(GameObject _label, GameObject _sheet, string str, int wota_
 	}
 	
 	if (kaigyou_num == 2) {
-		float r;
-		r = 108.0f;
-		
 		Vector3 v =_sheet.transform.localScale;
-		v.y=r;
+		v.y=108.0f;
 		_sheet.transform.localScale = v;
 		
-		float rr;
-		rr = 102f;
 		Vector3 vv = _label.transform.localPosition;
-		vv.y = rr;
+		vv.y = 102f;
 		_label.transform.localPosition = vv;
 		
 	} else {
-		float r;
-		r = 85.0f;
-		
 		Vector3 v =_sheet.transform.localScale;
-		v.y=r;
+		v.y=85.0f;
 		_sheet.transform.localScale = v;
 		
-		float rr;
-		rr = 74f;
-		
 		Vector3 vv = _label.transform.localPosition;
-		vv.y = rr;
+		vv.y = 74f;
 		_label.transform.localPosition = vv;
 	}
 

@@ -964,11 +964,7 @@ public static string[] photo_sprite_name = {"collection_02", "collection_03", "c
 	bDataLoad = false ;
 
 	// debug fps 用//
-	float fTargetFPS;
-
-	fTargetFPS = 60.0f;
-
-	Application.targetFrameRate = (int)fTargetFPS;
+	Application.targetFrameRate = 60;
 
 	nDebugFPSMode = 0;
 

@@ -45,18 +45,14 @@ public partial class GameFlow : MonoBehaviour
 		if(fRate > 1) fRate=1;
 		
 		if(fRate>0){
-			float x1;
-			Vector3 s1;
+			Vector3 scale;
 			// 308 is the width of a full bar, so a rate of 0.5 scales the bar to 154.
-			x1 = fRate * 308;
-			s1 = TimeBarObject.transform.localScale; s1.x = x1; TimeBarObject.transform.localScale = s1;
+			scale = TimeBarObject.transform.localScale; scale.x = fRate * 308; TimeBarObject.transform.localScale = scale;
 		}else{
-			float x0;
-			Vector3 s0;
+			Vector3 scale;
 			// A tiny width is used instead of zero, which keeps the bar's scale from ever becoming
 			// exactly 0 on that axis.
-			x0 = 0.0001f;
-			s0 = TimeBarObject.transform.localScale; s0.x = x0; TimeBarObject.transform.localScale = s0;
+			scale = TimeBarObject.transform.localScale; scale.x = 0.0001f; TimeBarObject.transform.localScale = scale;
 		}
 		
 		SetTimeBarNum(fRate*fBase);
@@ -73,15 +69,11 @@ public partial class GameFlow : MonoBehaviour
 		if(f > 1) f=1;
 		
 		if(f>0){
-			float x1;
-			Vector3 s1;
-			x1 = f * 308;
-			s1 = TimeBarObject.transform.localScale; s1.x = x1; TimeBarObject.transform.localScale = s1;
+			Vector3 scale;
+			scale = TimeBarObject.transform.localScale; scale.x = f * 308; TimeBarObject.transform.localScale = scale;
 		}else{
-			float x0;
-			Vector3 s0;
-			x0 = 0.0001f;
-			s0 = TimeBarObject.transform.localScale; s0.x = x0; TimeBarObject.transform.localScale = s0;
+			Vector3 scale;
+			scale = TimeBarObject.transform.localScale; scale.x = 0.0001f; TimeBarObject.transform.localScale = scale;
 		}
 		
 		SetTimeBarNum(fTimeAttackCounter);
@@ -122,33 +114,25 @@ public partial class GameFlow : MonoBehaviour
 	
 	public virtual void SetSpriteNum_Yellow(GameObject obj,int value)
 	{
-		UISprite sp=null;
-		sp = obj.GetComponent<UISprite>();
-		sp.spriteName = "ki_" + value;
+		obj.GetComponent<UISprite>().spriteName = "ki_" + value;
 		obj.SetActive(true);
 	}
 	
 	public virtual void SetSpriteNum_Blue(GameObject obj,int value)
 	{
-		UISprite sp=null;
-		sp = obj.GetComponent<UISprite>();
-		sp.spriteName = "ao_" + value;
+		obj.GetComponent<UISprite>().spriteName = "ao_" + value;
 		obj.SetActive(true);
 	}
 	
 	public virtual void SetSpriteNum_Black(GameObject obj,int value)
 	{
-		UISprite sp=null;
-		sp = obj.GetComponent<UISprite>();
-		sp.spriteName = "kuro_" + value;
+		obj.GetComponent<UISprite>().spriteName = "kuro_" + value;
 		obj.SetActive(true);
 	}
 	
 	public virtual void SetSpriteNum_White(GameObject obj,int value)
 	{
-		UISprite sp=null;
-		sp = obj.GetComponent<UISprite>();
-		sp.spriteName = "shiro_" + value;
+		obj.GetComponent<UISprite>().spriteName = "shiro_" + value;
 		obj.SetActive(true);
 	}
 
@@ -367,39 +351,35 @@ public partial class GameFlow : MonoBehaviour
 
 	public virtual void PushAndroidBackButton()
 	{
-		int n;
-		
 		if(bPause) ClosePauseWin();
 		else{
-			n=nGameMode;
-			if(n==GameDefs.mode_logo){
-			}else if(n==GameDefs.mode_title){
+			if(nGameMode==GameDefs.mode_logo){
+			}else if(nGameMode==GameDefs.mode_title){
 				audio.PlayOneShot(pauseSE);
 				OpenQuitWin();
-			}else if(n==GameDefs.mode_menu){
-				n=nTitleScreenType;
-				if(n==GameDefs.title_menu){
+			}else if(nGameMode==GameDefs.mode_menu){
+				if(nTitleScreenType==GameDefs.title_menu){
 					audio.PlayOneShot(cancelSE);
 					Return2TitleFromMenu();
-				}else if(n==GameDefs.title_chara_sel){
+				}else if(nTitleScreenType==GameDefs.title_chara_sel){
 					audio.PlayOneShot(cancelSE);
 					CharaSelButtons.SetActive(false);
 					DispTitleMenu();
-				}else if(n==GameDefs.title_mode_sel){
+				}else if(nTitleScreenType==GameDefs.title_mode_sel){
 					audio.PlayOneShot(cancelSE);
 					ModeSelButtons.SetActive(false);
 					DispCharaSelect();
-				}else if(n==GameDefs.title_collection_root){
+				}else if(nTitleScreenType==GameDefs.title_collection_root){
 					audio.PlayOneShot(cancelSE);
 					CollectionRootObj.SetActive(false);
 					DispTitleMenu();
-				}else if(n==GameDefs.title_app_sel){
+				}else if(nTitleScreenType==GameDefs.title_app_sel){
 					audio.PlayOneShot(cancelSE);
 					AppSelButtons.SetActive(false);
 					DispTitleMenu();
 				}else{
 				}
-			}else if(n==GameDefs.mode_game){
+			}else if(nGameMode==GameDefs.mode_game){
 				// The back key during play returns to the title, and bPause is set to true.
 				Return2Title();
 				audio.PlayOneShot(pauseSE);
@@ -491,10 +471,8 @@ public partial class GameFlow : MonoBehaviour
 	{
 		if(id==-1) return;
 		if(effectObjectArray[id] != null){
-			float y;
-			Vector3 a;
-			y = angY;
-			a = effectObjectArray[id].transform.localEulerAngles; a.y = y; effectObjectArray[id].transform.localEulerAngles = a;
+			Vector3 ang;
+			ang = effectObjectArray[id].transform.localEulerAngles; ang.y = angY; effectObjectArray[id].transform.localEulerAngles = ang;
 		}
 	}
 	
@@ -706,15 +684,11 @@ public partial class GameFlow : MonoBehaviour
 			// shown.
 			i=(int)(fTutorialCounter*2);
 			if(i%2==0){
-				float y10;
-				Vector3 a10;
-				y10 = -33f;
-				a10 = TutorialFinger.transform.localPosition; a10.y = y10; TutorialFinger.transform.localPosition = a10;
+				Vector3 pos;
+				pos = TutorialFinger.transform.localPosition; pos.y = -33f; TutorialFinger.transform.localPosition = pos;
 			}else{
-				float y00;
-				Vector3 a00;
-				y00 = -40f;
-				a00 = TutorialFinger.transform.localPosition; a00.y = y00; TutorialFinger.transform.localPosition = a00;
+				Vector3 pos;
+				pos = TutorialFinger.transform.localPosition; pos.y = -40f; TutorialFinger.transform.localPosition = pos;
 			}
 		}
 		
@@ -882,10 +856,7 @@ public partial class GameFlow : MonoBehaviour
         if( m_timeUntilNextInterval <= 0 ){
             m_fps = m_accumulated/m_numFrames;
 
-			string str = string.Format("FPS: {0:F2}", m_fps);
-
-		
-            LabelFPS.text = str;
+            LabelFPS.text = string.Format("FPS: {0:F2}", m_fps);
 			
             m_timeUntilNextInterval = m_updateInterval;
             m_accumulated = 0;
@@ -974,25 +945,22 @@ public partial class GameFlow : MonoBehaviour
 
 	public virtual void DataSave()
 	{
-		int i, j, d;
-		bool bg = true;
+		int j, d;
 	
 		// Saving is refused until DataLoad has run, so defaults that were never loaded cannot
 		// overwrite stored data.
 		if( ! bDataLoad ) return;
 		
-			i = 1;
 			// Header is set to 1 here, and DataLoad treats that as proof that saved data exists.
-			PlayerPrefs.SetInt("Header", i);
+			PlayerPrefs.SetInt("Header", 1);
 			
-			j=102;
-			PlayerPrefs.SetInt("Version", j);
+			PlayerPrefs.SetInt("Version", 102);
 			
-			PlayerPrefs.SetInt("bSoundON", (bSoundON==bg ? 1 : 0) );
+			PlayerPrefs.SetInt("bSoundON", (bSoundON ? 1 : 0) );
 			PlayerPrefs.SetInt("nTotalShakeNum", nTotalShakeNum);
 
-			PlayerPrefs.SetInt("bDispReviewDone", (bDispReviewDone==bg ? 1 : 0));
-			PlayerPrefs.SetInt("bTutorialDone", (bTutorialDone==bg ? 1 : 0));
+			PlayerPrefs.SetInt("bDispReviewDone", (bDispReviewDone ? 1 : 0));
+			PlayerPrefs.SetInt("bTutorialDone", (bTutorialDone ? 1 : 0));
 			
 			for(j=0; j < 5; ++j){
 				for(d=0; d < 3; ++d){

@@ -166,12 +166,8 @@ public partial class GameFlow : MonoBehaviour {
 			else if(obj.name=="T_Lv2") nGameLevel=GameDefs.gamelevel_lv2;
 
 
-			string str=null;
-
-
 			// Any button name not starting with "N" is treated as time attack.
-			str=obj.name.Substring(0,1);
-			if(str=="N") nGameType=GameDefs.gametype_normal;
+			if(obj.name.Substring(0,1)=="N") nGameType=GameDefs.gametype_normal;
 			else nGameType=GameDefs.gametype_time;
 
 			this.audio.PlayOneShot(pushSE);
@@ -258,13 +254,9 @@ public partial class GameFlow : MonoBehaviour {
 		if(nGameModeChangeStatus!=0) return;
 		this.audio.PlayOneShot(clickSE);
 		int photoDecideNum;
-		int len;
-		string str=null;
 
-		len=obj.name.Length;
 		// Skips the six-character "Photo_" prefix; "Photo_11" gives 11.
-		str=obj.name.Substring(6,len-6);
-		photoDecideNum=int.Parse(str);
+		photoDecideNum=int.Parse(obj.name.Substring(6));
 
 		// The material is set on the atlas itself, so every sprite drawn from that atlas uses the
 		// chosen photo.

@@ -857,15 +857,13 @@ public partial class GameFlow : MonoBehaviour{
 		}else if( fMemberSwingCounter > 0.05f ){
 			// On the way back the offset is (0.1 minus the counter) times the scale: at 0.07 s it
 			// is 0.03.
-			var x = fMemberPosBaseX + (0.1f - fMemberSwingCounter) * fMemberSwingScale;
 			var vec = MemberObject.transform.localPosition;
-			vec.x = x;
+			vec.x = fMemberPosBaseX + (0.1f - fMemberSwingCounter) * fMemberSwingScale;
 			MemberObject.transform.localPosition = vec;
 			
 		}else{
-			var x = fMemberPosBaseX + fMemberSwingCounter * fMemberSwingScale;
 			var vec = MemberObject.transform.localPosition;
-			vec.x = x;
+			vec.x = fMemberPosBaseX + fMemberSwingCounter * fMemberSwingScale;
 			MemberObject.transform.localPosition = vec;
 		}
 	}

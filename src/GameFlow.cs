@@ -751,8 +751,6 @@ public partial class GameFlow : MonoBehaviour {
 			return;
 		}
 		
-		bool suc;
-		
 		if( obj.name == "ButtonStart" ) {
 			audio.PlayOneShot(clickSE);
 			TitleButtons.SetActive( false );
@@ -761,7 +759,7 @@ public partial class GameFlow : MonoBehaviour {
 		else if( obj.name == "ButtonRanking" ) {
 			audio.PlayOneShot(clickSE);
 
-			suc = ShowRanking();
+			ShowRanking();
 		}
 		else if( obj.name == "ButtonCollection" ) {
 			audio.PlayOneShot(clickSE);
@@ -841,7 +839,6 @@ public partial class GameFlow : MonoBehaviour {
 		CharaSelItem = new GameObject[5];
 		GameObject prefab_obj = Resources.Load("Prefabs/CharaSelItem") as GameObject;
 		GameObject itemObj = null;
-		Vector3 CharaSelScale = new Vector3(1,1,1);
 		string path_root = "/UIRoot/PanelTitle/CharaSelectWin/";
 		string path_item = null;
 		string path = null;

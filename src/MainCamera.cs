@@ -125,40 +125,33 @@ public class MainCamera : MonoBehaviour
 
 	public void SetDefaultPos()
 	{
-		float	d ;
 		Vector3	v ;
 		//---
 
-		d = 0.0f ;
 		// Each axis is written through a copied Vector3 because transform.localPosition and
 		// localEulerAngles return copies.
 		v = transform.localPosition ;
-		v.x = d ;
+		v.x = 0.0f ;
 		transform.localPosition = v ;
 
-		d = 2.0f ;
 		v = transform.localPosition ;
-		v.y = d ;
+		v.y = 2.0f ;
 		transform.localPosition = v ;
 
-		d = -9.0f ;
 		v = transform.localPosition ;
-		v.z = d ;
+		v.z = -9.0f ;
 		transform.localPosition = v ;
 
-		d = 3.0f ;
 		v = transform.localEulerAngles ;
-		v.x = d ;
+		v.x = 3.0f ;
 		transform.localEulerAngles = v ;
 
-		d = 0.0f ;
 		v = transform.localEulerAngles ;
-		v.y = d ;
+		v.y = 0.0f ;
 		transform.localEulerAngles = v ;
 
-		d = 0.0f ;
 		v = transform.localEulerAngles ;
-		v.z = d ;
+		v.z = 0.0f ;
 		transform.localEulerAngles = v ;
 	}
 
@@ -166,38 +159,31 @@ public class MainCamera : MonoBehaviour
 
 	public void SetDefaultPos_title()
 	{
-		float	d ;
 		Vector3	v ;
 		//---
 
-		d = 0.0f ;
 		v = transform.localPosition ;
-		v.x = d ;
+		v.x = 0.0f ;
 		transform.localPosition = v ;
 
-		d = 3.05f ;
 		v = transform.localPosition ;
-		v.y = d ;
+		v.y = 3.05f ;
 		transform.localPosition = v ;
 
-		d = -7.0f ;
 		v = transform.localPosition ;
-		v.z = d ;
+		v.z = -7.0f ;
 		transform.localPosition = v ;
 
-		d = 12.87f ;
 		v = transform.localEulerAngles ;
-		v.x = d ;
+		v.x = 12.87f ;
 		transform.localEulerAngles = v ;
 
-		d = 0.0f ;
 		v = transform.localEulerAngles ;
-		v.y = d ;
+		v.y = 0.0f ;
 		transform.localEulerAngles = v ;
 
-		d = 0.0f ;
 		v = transform.localEulerAngles ;
-		v.z = d ;
+		v.z = 0.0f ;
 		transform.localEulerAngles = v ;
 	}
 
