@@ -66,7 +66,7 @@ public void SetNewWotaID(int id)
 				return;
 			}
 		
-			if (nFeverMode != 0) r = 100;
+			if (nFeverMode != GameDefs.fevermode_none) r = 100;
 			if (nFeverInterval < 0)r = 100;	
 		}	
 		
@@ -736,7 +736,7 @@ public void DispConv(int wota_id, float time)
 	bool bDispCount;
 	bDispCount = false;
 	
-	if (nFeverMode != 0) return;
+	if (nFeverMode != GameDefs.fevermode_none) return;
 	
 	// Negative IDs select special lines: -3 for persistent, -2 for a shake on a troublemaker, and
 	// -1 for a missed flick. Only IDs of 0 and above index the fan tables.

@@ -231,7 +231,7 @@ public partial class GameFlow : MonoBehaviour
 	
 	public virtual void StartDispArrow(bool bUp)
 	{
-		if(nFeverMode!=0) return;
+		if(nFeverMode!=GameDefs.fevermode_none) return;
 		
 		if(bUp){
 			ArrowSprite_arrow.spriteName = "yajirushi2";

@@ -527,7 +527,7 @@ public partial class GameFlow : MonoBehaviour {
 		}
 
 		//ゲームステップ管理
-		if(nFeverMode==0)
+		if(nFeverMode==GameDefs.fevermode_none)
 		if(!bGameModeTutorial){
 
 			fGameStepCounter+=Time.deltaTime;
@@ -571,7 +571,7 @@ public partial class GameFlow : MonoBehaviour {
 		}
 
 		int id;
-		if(nFeverMode!=0){
+		if(nFeverMode!=GameDefs.fevermode_none){
 			// In fever the new fan is created nFeverDispWotaNum slots ahead, and only while enough
 			// fever fans remain.
 			if(nFeverKeepNum>nFeverDispWotaNum-1){
@@ -705,7 +705,7 @@ public partial class GameFlow : MonoBehaviour {
 			if(Input.GetMouseButtonUp(0)){
 				// Mouse y grows upward, so a positive dy is an upward flick.
 				dy=Input.mousePosition.y-mouseDownY;
-				if(nFeverMode!=0){
+				if(nFeverMode!=GameDefs.fevermode_none){
 					// In fever any release counts as the same flick, whatever its direction.
 					nDetectFlickFlag=1;
 				}else if(dy>flickSense){
@@ -743,7 +743,7 @@ public partial class GameFlow : MonoBehaviour {
 	}
 
 	public void SetWotaShake(){
-		int faceType=0;
+		int faceType=GameDefs.face_smile;
 
 		ResetPlayerPose();
 		nCurrentShakeNum++;
@@ -782,7 +782,7 @@ public partial class GameFlow : MonoBehaviour {
 
 		// Each fan uses up one of the remaining fever fans during fever and counts down toward the
 		// next fever otherwise.
-		if(nFeverMode!=0) nFeverKeepNum--;
+		if(nFeverMode!=GameDefs.fevermode_none) nFeverKeepNum--;
 		else nFeverInterval--;
 
 

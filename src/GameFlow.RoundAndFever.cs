@@ -68,7 +68,7 @@ public partial class GameFlow : MonoBehaviour{
 			//ゲージ更新
 			time = fV_WotaReadyTime;
 			// During fever the wait is fixed at 9.9 s regardless of the level's ready time.
-			if( nFeverMode != 0 ) time = 9.9f;
+			if( nFeverMode != GameDefs.fevermode_none ) time = 9.9f;
 			ratio = 1 - fStatCounter / time;
 			UpdateTimeBar_N( ratio, time );
 
@@ -105,7 +105,7 @@ public partial class GameFlow : MonoBehaviour{
 
 			//ゲージ更新
 			time = fV_WotaReadyTime;
-			if( nFeverMode != 0 ) time = 9.9f;
+			if( nFeverMode != GameDefs.fevermode_none ) time = 9.9f;
 			// A persistent fan gets extra time after its first flick, and the gauge ratio is
 			// recomputed against that longer total.
 			if( nFlickTurn > 0 && nCurrentWotaType == GameDefs.wota_persistent ) time += fAmendPersistentTime;
@@ -243,7 +243,7 @@ public partial class GameFlow : MonoBehaviour{
 		    }
 	    	
 	    	//フィーバーモード中以外はフィーバー処理をしない
-	    	if( nFeverMode != 0 ) UpdateFeverMode();
+	    	if( nFeverMode != GameDefs.fevermode_none ) UpdateFeverMode();
 	    }
 	}
 
@@ -268,7 +268,7 @@ public partial class GameFlow : MonoBehaviour{
 		bTutorialDone = true;
 		
 		//フィーバー中なら強制終了させる
-		if( nFeverMode != 0 ) ForceEndFever();
+		if( nFeverMode != GameDefs.fevermode_none ) ForceEndFever();
 
 		DispTimeBar( false );	//ゲージを隠す
 		EndDispArrow();			//矢印を消す
@@ -692,7 +692,7 @@ public partial class GameFlow : MonoBehaviour{
 			}else{
 				MainCameraObject.camera.transform.localPosition = CameraPos_normal;
 				MainCameraObject.camera.transform.localEulerAngles = CameraAng_normal;
-				nFeverMode = 0;
+				nFeverMode = GameDefs.fevermode_none;
 				nFeverTurn++;
 				LabelFeverOut.SetActive( false );
 
@@ -706,7 +706,7 @@ public partial class GameFlow : MonoBehaviour{
 	public void ForceEndFever(){
 		MainCameraObject.camera.transform.localPosition = CameraPos_normal;
 		MainCameraObject.camera.transform.localEulerAngles = CameraAng_normal;
-		nFeverMode = 0;
+		nFeverMode = GameDefs.fevermode_none;
 		
 		LabelFeverOut.SetActive( false );
 

@@ -342,8 +342,8 @@ public partial class GameFlow : MonoBehaviour {
 
 		LabelTimeUp.SetActive( false );
 		
-		MainCameraObject.camera.transform.localPosition = new Vector3( 0, 4.6f, -10.59f );
-		MainCameraObject.camera.transform.localEulerAngles = new Vector3( 16, 0, 0 );
+		MainCameraObject.camera.transform.localPosition = CameraPos_title;
+		MainCameraObject.camera.transform.localEulerAngles = CameraAng_title;
 
 		ClearEffectAll();
 
