@@ -51,7 +51,7 @@ public partial class BgmHandler : MonoBehaviour {
     /// Only level 2 plays the success track; every other level, including 0 or negative, plays the
     /// failure track.
     /// </summary>
-    public void PlayResultBgm(int nLevel){;
+    public void PlayResultBgm(int nLevel){
 
         if(nLevel==2){
 

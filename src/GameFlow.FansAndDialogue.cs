@@ -50,12 +50,12 @@ public void SetNewWotaID(int id)
 	
 	r = UnityEngine.Random.Range(0,100);
 	
-	if (bGameModeTutorial) { // Konrai for Game_Tutorial
+	if (bGameModeTutorial) { // tutorial
 		// The tutorial consumes a scripted sequence, and the offset advances once per spawn.
 		// DispConv reads back three entries behind it.
 		nWotaID[id] = nTutorialWotaTable[nTutorialWotaTableOffs++];
 	
-	} else { // Konrai for Game_Normal
+	} else { // normal game
 		
 		if (nGameType == GameDefs.gametype_normal) {
 			// When the interval hits exactly 0, the fever fan appears once. The decrement makes
@@ -93,7 +93,7 @@ public void SetNewWotaID(int id)
 /// Slots 0 and 1 have fixed positions, and slots 2 and above step linearly from the slot-2 base.
 /// For example, posid 4 puts X at fWotaPosBaseX_2 + 2*fWotaPosRateX.
 /// </summary>
-public Vector3 SetWotaPos(int posid)
+public Vector3 GetWotaPos(int posid)
 {
 	Vector3 v;
 	
@@ -107,7 +107,7 @@ public Vector3 SetWotaPos(int posid)
 	return v;
 }
 
-public Vector3 SetWotaAng(int posid)
+public Vector3 GetWotaAng(int posid)
 {
 	Vector3 v;
 	
@@ -128,8 +128,8 @@ public void CreateNewWota(int offs, int posid)
 	SetNewWotaID(offs);
 	WotaObject[offs] = (GameObject)Instantiate(PrefabWota[nWotaID[offs]]);
 	WotaObject[offs].transform.parent = ModelObjects.transform;
-	WotaObject[offs].transform.localPosition = SetWotaPos(posid);
-	WotaObject[offs].transform.localEulerAngles = SetWotaAng(posid);
+	WotaObject[offs].transform.localPosition = GetWotaPos(posid);
+	WotaObject[offs].transform.localEulerAngles = GetWotaAng(posid);
 
 	WotaObject[offs].transform.localScale = new Vector3(fWotaBaseScale, fWotaBaseScale, fWotaBaseScale);
 	WotaObject[offs].animation.Play("Base");
@@ -172,7 +172,7 @@ public void SetWotaFavoriteTable()
 	nFeverWotaID = 9;
 	nWotaType[nFeverWotaID] = GameDefs.wota_fever;
 	
-	if (bGameModeTutorial) { // Konrai for Game_Tutorial
+	if (bGameModeTutorial) { // tutorial
 		
 		nWotaType[ 0] = GameDefs.wota_normal;
 		nWotaType[ 1] = GameDefs.wota_normal;
@@ -190,7 +190,7 @@ public void SetWotaFavoriteTable()
 
 		SetupConvData();
 		
-	} else { // Konrai for Game_Normal
+	} else { // normal game
 	
 		switch (nMemberType) {
 			case 0:

@@ -1016,26 +1016,26 @@ public static string[] photo_sprite_name = {"collection_02", "collection_03", "c
 
 	//---------------------------------------------------- screen rate setting
 	// タブレット端末サイズ計算
-	float g;
-	float h;
-	float i_;
+	float width;
+	float height;
+	float aspect;
 
-	g = Screen.width;
-	h = Screen.height;
+	width = Screen.width;
+	height = Screen.height;
 	// Both operands are floats, so this divides as floating point rather than as integers.
-	i_ = g / h;
+	aspect = width / height;
 
 
 	// A width-to-height ratio of 0.6 or less counts as a tall screen, so width is fitted to 480
 	// units and the height is left to vary. Wider screens fit height to 800 units. For example,
 	// 640x1136 gives a ratio of 0.563, so fScreenRate = 480/640 = 0.75. A 768x1024 screen gives
 	// 0.75, so fScreenRate = 800/1024 = 0.78125.
-	if( 0.6f >= i_ )
+	if( 0.6f >= aspect )
 	{
 		bScreen23 = false;
 
 		// タブレットサイズ向け
-		fScreenRate = 480.0f / g;
+		fScreenRate = 480.0f / width;
 	}
 	else
 	{
@@ -1043,7 +1043,7 @@ public static string[] photo_sprite_name = {"collection_02", "collection_03", "c
 
 		// On wide screens the height fits 800 units exactly, so Set_Ad_Cutter works out ctHeight
 		// as 0 and hides the top bar.
-		fScreenRate = 800.0f / h;
+		fScreenRate = 800.0f / height;
 	}
 
 
@@ -1215,12 +1215,12 @@ public virtual void  Set_Ad_Cutter (){
 
 
 	float	y;
-	float	cat;
+	float	barWidth;
 	Vector3	v;
 	int	i;
 
 	y = 0.0f;
-	cat = 0.0f;
+	barWidth = 0.0f;
 
 	// バナー広告枠高さ計算（仮）
 	// 480 参照
@@ -1249,8 +1249,8 @@ public virtual void  Set_Ad_Cutter (){
 
 	// Bar width is the screen width in units plus 2 spare units. For example, 640*0.75 = 480,
 	// giving 482.
-	cat = Screen.width * fScreenRate;
-	cat = Mathf.Ceil(cat) + 2.0f;
+	barWidth = Screen.width * fScreenRate;
+	barWidth = Mathf.Ceil(barWidth) + 2.0f;
 
 
 	// The top bar is shown only on tall screens that have a strip to cover.
@@ -1264,7 +1264,7 @@ public virtual void  Set_Ad_Cutter (){
 		cutterSprite_U.transform.localPosition = v;
 
 		v = cutterSprite_U.transform.localScale;
-		v.x = cat;
+		v.x = barWidth;
 		v.y = ctHeight;
 		cutterSprite_U.transform.localScale = v;
 
@@ -1277,7 +1277,7 @@ public virtual void  Set_Ad_Cutter (){
 
 
 	v = cutterSprite_D.transform.localScale;
-	v.x = cat;
+	v.x = barWidth;
 	cutterSprite_D.transform.localScale = v;
 
 	// If the bottom strip is taller than the banner, the bar covers the whole strip. The extra
@@ -1331,7 +1331,7 @@ public virtual void  Set_Ad_Cutter (){
 	AdWin.transform.localPosition = v;
 
 	v = AdWinBase.transform.localScale;
-	v.x = cat;
+	v.x = barWidth;
 	v.y = adHeight;
 	AdWinBase.transform.localScale = v;
 

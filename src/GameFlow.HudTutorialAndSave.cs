@@ -823,15 +823,15 @@ public partial class GameFlow : MonoBehaviour
 			int i;
 			float y;
 			float t;
-			float n;
+			float cycle;
 			// One title cycle lasts this many seconds. The models hold still for 1.5 seconds, then
 			// turn at 360 degrees per second. Every other cycle starts from 180 degrees.
-			n =1.9666666666666666f;
+			cycle =1.9666666666666666f;
 			int r;
-			r = Mathf.FloorToInt(fGameCounter/n);
+			r = Mathf.FloorToInt(fGameCounter/cycle);
 			r %= 2;//0:聴取 1:注目
 			
-			t = fGameCounter%n;
+			t = fGameCounter%cycle;
 			if(t<1.5f) y=0;
 			else y=(t-1.5f)*180.0f*2;
 			if(r==0) y+=180;

@@ -80,26 +80,26 @@ public partial class GameFlow : MonoBehaviour {
 	/// block (0, 4, ... 20).
 	/// </summary>
 	public void _SetNumSprite(int offs,int num){
-		int settime;
+		int digit;
 		// Only four digits exist, so larger scores show as 9999.
 		if(num>9999) num=9999;
-		settime=(num/1000)%10;
+		digit=(num/1000)%10;
 
 		// A zero thousands digit is hidden, but the lower three always show: 345 shows as " 345"
 		// and 42 as " 042".
-		if(settime!=0){
-			SetSpriteNum_Black(GameMode_numObj[offs++],settime);
+		if(digit!=0){
+			SetSpriteNum_Black(GameMode_numObj[offs++],digit);
 		}else{
 			GameMode_numObj[offs++].SetActive(false);
 		}
-        settime=(num/100)%10;
-        SetSpriteNum_Black(GameMode_numObj[offs++],settime);
+        digit=(num/100)%10;
+        SetSpriteNum_Black(GameMode_numObj[offs++],digit);
 
-        settime=(num/10)%10;
-        SetSpriteNum_Black(GameMode_numObj[offs++],settime);
+        digit=(num/10)%10;
+        SetSpriteNum_Black(GameMode_numObj[offs++],digit);
 
-        settime=(num)%10;
-        SetSpriteNum_Black(GameMode_numObj[offs++],settime);
+        digit=(num)%10;
+        SetSpriteNum_Black(GameMode_numObj[offs++],digit);
 	}
 
 	public void DispModeSelect(){

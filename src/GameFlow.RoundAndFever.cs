@@ -562,20 +562,20 @@ public partial class GameFlow : MonoBehaviour{
 		// The float is shown in tenths as up to three digits: 12.34 becomes 123 and shows 1,2,3;
 		// 9.87 becomes 98, so the hundreds digit is hidden.
 		var num = Mathf.FloorToInt( fNum * 10 );
-		int numobj;
+		int digit;
 		
 		//一の位
-		numobj = num % 10;
-		SetSpriteNum_Yellow( FeverNumObj[0], numobj );
+		digit = num % 10;
+		SetSpriteNum_Yellow( FeverNumObj[0], digit );
 		
 		//十の位
-		numobj = (num / 10) % 10;
-		SetSpriteNum_Yellow( FeverNumObj[1], numobj );
+		digit = (num / 10) % 10;
+		SetSpriteNum_Yellow( FeverNumObj[1], digit );
 		
 		//百の位
 		if( num >= 100 ){
-			numobj = (num / 100) % 10;
-			SetSpriteNum_Yellow( FeverNumObj[2], numobj );
+			digit = (num / 100) % 10;
+			SetSpriteNum_Yellow( FeverNumObj[2], digit );
 		}else{
 			FeverNumObj[2].SetActive( false );
 		}

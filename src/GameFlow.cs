@@ -106,7 +106,7 @@ public partial class GameFlow : MonoBehaviour {
 		}
 	}
 
-	public virtual System.Boolean ShowRanking() {
+	public virtual bool ShowRanking() {
 		if( Application.platform == RuntimePlatform.Android ) {
 			AndroidJavaClass clsGF = new AndroidJavaClass( "jp.basicinc.gamefeat.ranking.android.sdk.controller.GFRankingController" );
 			AndroidJavaClass clsPlayer = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" );
@@ -120,7 +120,7 @@ public partial class GameFlow : MonoBehaviour {
 		return true;
 	}
 
-	public virtual void DispBanner( System.Boolean bDisp ) {
+	public virtual void DispBanner( bool bDisp ) {
 		AdBannerObserver.SetDisp( bDisp );
 	}
 
@@ -194,7 +194,7 @@ public partial class GameFlow : MonoBehaviour {
 		nGameModeChangeStatus = 1;
 	}
 
-	public virtual void StartGame( System.Boolean bTutorial, System.Boolean bRestart ) {
+	public virtual void StartGame( bool bTutorial, bool bRestart ) {
 		if( nGameModeChangeStatus != 0 ) return;
 		FadeInOut.fadeOut();
 		nNextGameMode = GameDefs.mode_game;
@@ -370,7 +370,7 @@ public partial class GameFlow : MonoBehaviour {
 		SetSoundButton( true );
 	}
 	
-	public virtual void DispSoundButton( System.Boolean bDisp, System.Boolean bSE ) {
+	public virtual void DispSoundButton( bool bDisp, bool bSE ) {
 		if( bDisp ) {
 			SetSoundButton( false );
 		}
@@ -395,7 +395,7 @@ public partial class GameFlow : MonoBehaviour {
 		}
 	}
 
-	public virtual void DispWallBG( System.Boolean bDisp ) {
+	public virtual void DispWallBG( bool bDisp ) {
 		BGObj.SetActive( bDisp );
 	}
 

@@ -244,7 +244,7 @@ public class MainCamera : MonoBehaviour
 	public void UpdateAutoTurn()
 	{
 		float	targetSpeed ;
-		float	tmp ;
+		float	rate ;
 		Vector3	v ;
 
 		targetSpeed = 0.0f ;
@@ -255,10 +255,10 @@ public class MainCamera : MonoBehaviour
 		{
 			// Speeding up keeps 97% of the gap each frame and slowing down keeps 87%, so slowing
 			// down finishes sooner. The steps are per frame, not per second.
-			if( fTargetTurnSpeed > fTurnSpeed )	tmp = 0.97f ;
-			else	tmp = 0.87f ;
+			if( fTargetTurnSpeed > fTurnSpeed )	rate = 0.97f ;
+			else	rate = 0.87f ;
 
-			fTurnSpeed = GameFlow.SmoothFloat( fTurnSpeed , fTargetTurnSpeed , tmp , 0.01f ) ;
+			fTurnSpeed = GameFlow.SmoothFloat( fTurnSpeed , fTargetTurnSpeed , rate , 0.01f ) ;
 
 			// This works because SmoothFloat snaps to the exact target once within 0.01.
 			if( fTurnSpeed == fTargetTurnSpeed )	bTurnSpeedChanging = false ;
