@@ -394,7 +394,7 @@ public int GetWotaGroup(string str)
 public void PrepareConv()
 {
 	int i;
-	int datakind;
+	int entry;
 	string str;
 	
 	nMaxMemberConvNum = 32;
@@ -424,12 +424,12 @@ public void PrepareConv()
 	while (true) {
 		str = DialogueData.ConvStr_member[i];
 		if (str == "E") break;
-		datakind = i/3;
+		entry = i/3;
 		// Only logs when the count reaches 96. The write below would then fail out of bounds.
-		if (datakind >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:member");
-		nMemberGroup_memberData[datakind] = GetMemberGroup(str);
+		if (entry >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:member");
+		nMemberGroup_memberData[entry] = GetMemberGroup(str);
 		str = DialogueData.ConvStr_member[i+1];
-		nWotaGroup_memberData[datakind] = GetWotaGroup(str);
+		nWotaGroup_memberData[entry] = GetWotaGroup(str);
 		i+=3;
 	}
 	nMemberConvData_Raw = i/3;
@@ -438,11 +438,11 @@ public void PrepareConv()
 	while (true) {
 		str = DialogueData.ConvStr_normal[i];
 		if (str == "E") break;
-		datakind = i/3;
-		if (datakind >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:wota");
-		nMemberGroup_wotaData[datakind] = GetMemberGroup(str);
+		entry = i/3;
+		if (entry >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:wota");
+		nMemberGroup_wotaData[entry] = GetMemberGroup(str);
 		str = DialogueData.ConvStr_normal[i+1];
-		nWotaGroup_wotaData[datakind] = GetWotaGroup(str);
+		nWotaGroup_wotaData[entry] = GetWotaGroup(str);
 		i+=3;
 	}
 	nWotaConvData_raw = i/3;
@@ -451,9 +451,9 @@ public void PrepareConv()
 	while (true) {
 		str = DialogueData.ConvStr_persistent[i];
 		if (str == "E") break;
-		datakind = i/3;
-		if (datakind >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:per");
-		nWotaGroup_persistent[datakind] = GetWotaGroup(str);
+		entry = i/3;
+		if (entry >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:per");
+		nWotaGroup_persistent[entry] = GetWotaGroup(str);
 		i+=3;
 	}
 	nPersistentConvData_raw = i/3;
@@ -462,11 +462,11 @@ public void PrepareConv()
 	while (true) {
 		str = DialogueData.ConvStr_bad[i];
 		if (str == "E") break;
-		datakind = i/3;
-		if (datakind >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:anti");
-		nMemberGroup_bad[datakind] = GetMemberGroup(str);
+		entry = i/3;
+		if (entry >= nMaxConvRawDataNum) Debug.Log ("OF:PrepareConv:nMaxConvRawDataNum:anti");
+		nMemberGroup_bad[entry] = GetMemberGroup(str);
 		str = DialogueData.ConvStr_bad[i+1];
-		nWotaGroup_bad[datakind] = GetWotaGroup(str);
+		nWotaGroup_bad[entry] = GetWotaGroup(str);
 		i+=3;
 	}
 	nBadConvData_raw = i/3;

@@ -63,39 +63,39 @@ public partial class GameFlow : MonoBehaviour
 
 	public static float SmoothApproach( float t , float t0 , float t1 , float t2 , float speed )
 	{
-		float accel ;
+		float distance ;
 
 		// Returns the distance covered by time t under a speed profile: ramp up until t0, cruise
 		// at speed until t1, ramp down until t2, then hold. Negative t gives 0.
 		if( t < 0 )
 		{
-			accel = 0 ;
+			distance = 0 ;
 		}
 		else if( t < t0 )
 		{
 			// Ramp-up area is a triangle: at t = t0 it reaches speed * t0 / 2. With t0 0.5 and
 			// speed 4, t 0.25 gives 0.25.
-			accel = t / t0 * speed * t * 0.5f ;
+			distance = t / t0 * speed * t * 0.5f ;
 		}
 		else if( t < t1 )
 		{
-			accel = speed * t0 * 0.5f + ( t - t0 ) * speed ;
+			distance = speed * t0 * 0.5f + ( t - t0 ) * speed ;
 		}
 		else if( t < t2 )
 		{
 			// The full total minus the unfinished part of the down-ramp triangle, so the curve
 			// meets the final value smoothly at t2. Equal t1 and t2 would divide by zero, but that
 			// branch is then never reached.
-			accel = speed * t0 * 0.5f + ( t1 - t0 ) * speed + speed * ( t2 - t1 ) * 0.5f - ( t2 - t ) / ( t2 - t1 ) * speed * ( t2 - t ) * 0.5f ;
+			distance = speed * t0 * 0.5f + ( t1 - t0 ) * speed + speed * ( t2 - t1 ) * 0.5f - ( t2 - t ) / ( t2 - t1 ) * speed * ( t2 - t ) * 0.5f ;
 		}
 		else
 		{
 			// Total distance: speed * (t0/2 + (t1 - t0) + (t2 - t1)/2). With t0 0.5, t1 4.5, t2 5
 			// and speed 3.5 this is 3.5 * 4.5 = 15.75.
-			accel = speed * t0 * 0.5f + ( t1 - t0 ) * speed + speed * ( t2 - t1 ) * 0.5f ;
+			distance = speed * t0 * 0.5f + ( t1 - t0 ) * speed + speed * ( t2 - t1 ) * 0.5f ;
 		}
 
-		return accel ;
+		return distance ;
 	}
 
 	//---------------------------

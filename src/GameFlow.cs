@@ -16,11 +16,11 @@ public partial class GameFlow : MonoBehaviour {
 	public virtual void CallAppView2() {
 		audio.PlayOneShot(clickSE);
 		if( Application.platform == RuntimePlatform.Android ) {
-			AndroidJavaClass cls_gf = new AndroidJavaClass( "com.altairworks.appcplugin.appchandler" );
+			AndroidJavaClass cls_appc = new AndroidJavaClass( "com.altairworks.appcplugin.appchandler" );
 			AndroidJavaClass cls_player = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" );
 			AndroidJavaObject obj_activity = cls_player.GetStatic<AndroidJavaObject>( "currentActivity" );
 			
-			cls_gf.CallStatic( "Launch", obj_activity );
+			cls_appc.CallStatic( "Launch", obj_activity );
 		}
 	}
 	
@@ -77,11 +77,11 @@ public partial class GameFlow : MonoBehaviour {
 		if( Application.platform == RuntimePlatform.Android ) {
 			AdBannerObserver.End();
 
-			AndroidJavaClass clsGF = new AndroidJavaClass( "com.altairworks.beadplugin.beadhandler" );
+			AndroidJavaClass clsBead = new AndroidJavaClass( "com.altairworks.beadplugin.beadhandler" );
 			AndroidJavaClass clsPlayer = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" );
 			AndroidJavaObject objActivity = clsPlayer.GetStatic<AndroidJavaObject>( "currentActivity" );
 
-			clsGF.CallStatic( "End" );
+			clsBead.CallStatic( "End" );
 		}
 		Debug.Log( "EndPlugins End" );
 	}

@@ -191,7 +191,7 @@ public class MainCamera : MonoBehaviour
 
 	public void UpdateIntroMove()
 	{
-		float	speed ;
+		float	offset ;
 		Vector3	v ;
 
 		fCounter -= Time.deltaTime ;
@@ -210,31 +210,31 @@ public class MainCamera : MonoBehaviour
 			// The time is remaining time, so the offset is largest at the start and reaches 0 at
 			// the end. For X: accel 0.5, cruise to 4.5, end 5, speed 3.5, so the starting offset
 			// is 15.75.
-			speed = GameFlow.SmoothApproach( fCounter , fCameraAccelTimePosX , fCameraMoveTimePosX - fCameraAccelTimePosX , fCameraMoveTimePosX , fCameraINSpeedX ) ;
+			offset = GameFlow.SmoothApproach( fCounter , fCameraAccelTimePosX , fCameraMoveTimePosX - fCameraAccelTimePosX , fCameraMoveTimePosX , fCameraINSpeedX ) ;
 			v = transform.localPosition ;
-			v.x += speed ;
+			v.x += offset ;
 			transform.localPosition = v ;
 
-			speed = GameFlow.SmoothApproach( fCounter , fCameraAccelTimePosY , fCameraMoveTimePosY - fCameraAccelTimePosY , fCameraMoveTimePosY , fCameraINSpeedY ) ;
+			offset = GameFlow.SmoothApproach( fCounter , fCameraAccelTimePosY , fCameraMoveTimePosY - fCameraAccelTimePosY , fCameraMoveTimePosY , fCameraINSpeedY ) ;
 			v = transform.localPosition ;
-			v.y += speed ;
+			v.y += offset ;
 			transform.localPosition = v ;
 
-			speed = GameFlow.SmoothApproach( fCounter , fCameraAccelTimePosZ , fCameraMoveTimePosZ - fCameraAccelTimePosZ , fCameraMoveTimePosZ , fCameraINSpeedZ ) ;
+			offset = GameFlow.SmoothApproach( fCounter , fCameraAccelTimePosZ , fCameraMoveTimePosZ - fCameraAccelTimePosZ , fCameraMoveTimePosZ , fCameraINSpeedZ ) ;
 			v = transform.localPosition ;
 			// Z and yaw offsets are subtracted, so the intro starts behind and turned from the
 			// default pose.
-			v.z -= speed ;
+			v.z -= offset ;
 			transform.localPosition = v ;
 
-			speed = GameFlow.SmoothApproach( fCounter , fCameraAccelTimeAngX , fCameraMoveTimeAngX - fCameraAccelTimeAngX , fCameraMoveTimeAngX , fCameraINSpeedRotX ) ;
+			offset = GameFlow.SmoothApproach( fCounter , fCameraAccelTimeAngX , fCameraMoveTimeAngX - fCameraAccelTimeAngX , fCameraMoveTimeAngX , fCameraINSpeedRotX ) ;
 			v = transform.localEulerAngles ;
-			v.x += speed ;
+			v.x += offset ;
 			transform.localEulerAngles = v ;
 
-			speed = GameFlow.SmoothApproach( fCounter , fCameraAccelTimeAngY , fCameraMoveTimeAngY - fCameraAccelTimeAngY , fCameraMoveTimeAngY , fCameraINSpeedRotY ) ;
+			offset = GameFlow.SmoothApproach( fCounter , fCameraAccelTimeAngY , fCameraMoveTimeAngY - fCameraAccelTimeAngY , fCameraMoveTimeAngY , fCameraINSpeedRotY ) ;
 			v = transform.localEulerAngles ;
-			v.y -= speed ;
+			v.y -= offset ;
 			transform.localEulerAngles = v ;
 		}
 	}
