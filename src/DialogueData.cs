@@ -5,12 +5,8 @@ using UnityEngine;
 /// need no scene object to be read.
 /// </summary>
 [System.Serializable]
-public class DialogueData : UnityEngine.MonoBehaviour
+public class DialogueData : MonoBehaviour
 {
-	public DialogueData()
-	{
-	}
-
 	/// <summary>
 	/// Five names. ConvStr_result, ConvStr_flickmiss and ConvStr_shake_bad are sized in multiples
 	/// of this count, so adding a name means resizing those lists too.
